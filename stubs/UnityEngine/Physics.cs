@@ -27,18 +27,20 @@ namespace UnityEngine
     {
         public bool isTrigger;
         internal abstract Vector2 Size { get; }
+
+        protected Vector2 Scaled(float width, float height) => new Vector2(width * Math.Abs(transform.localScale.x), height * Math.Abs(transform.localScale.y));
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        internal override Vector2 Size => new Vector2(size.x * Math.Abs(transform.localScale.x), size.y * Math.Abs(transform.localScale.y));
+        internal override Vector2 Size => Scaled(size.x, size.y);
     }
 
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
-        internal override Vector2 Size => new Vector2(2 * radius * Math.Abs(transform.localScale.x), 2 * radius * Math.Abs(transform.localScale.y));
+        internal override Vector2 Size => Scaled(2 * radius, 2 * radius);
     }
 
     public class Collision2D
