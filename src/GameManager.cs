@@ -63,8 +63,7 @@ public class GameManager : MonoBehaviour
     {
         messageText.SetText(Message);
         messageText.gameObject.SetActive(true);
-        // Each call schedules another hide, so an earlier pending hide can close a newer message
-        // early.
+        CancelInvoke("HideTextMessage");
         Invoke("HideTextMessage", 10f);
     }
 

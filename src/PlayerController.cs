@@ -138,9 +138,7 @@ public class PlayerController : MonoBehaviour
         {
             // Started by name so StopCoroutine("Blinker") can refer to it.
             StartCoroutine("Blinker");
-            // This 8-point loss bypasses UpdateHealthbar, so the bar is not redrawn and death is
-            // not checked here.
-            currentEnergy -= 8;
+            UpdateHealthbar(8, true);
 
             GetComponent<Rigidbody2D>().isKinematic = false;
             // Pushes the player away from the side the hazard is on.

@@ -23,6 +23,8 @@ public class LevelTests
 
     static GameObject Tagged(string tag) => Object.FindObjectsOfType<Collider2D>().First(c => c.CompareTag(tag)).gameObject;
 
+    static void FreeAllFriends() => Object.FindObjectsOfType<FriendsHandler>().ToList().ForEach(f => f.SetFree());
+
     // Puts the player on the thing at x and runs the frame in which they meet.
     void MoveTo(float x)
     {
@@ -39,6 +41,15 @@ public class LevelTests
         Assert.True(MessageShown);
         Engine.Run(10);
         Assert.False(MessageShown);
+    }
+
+    [Fact]
+    public void LaterMessageOutlastsLevelNamesHide()
+    {
+        Engine.Run(300);
+        gameManager.ShowTextMessage("Later");
+        Engine.Run(450);
+        Assert.True(MessageShown);
     }
 
     [Fact]
@@ -90,6 +101,8 @@ public class LevelTests
         Assert.Equal(0, player.GetComponent<SpriteRenderer>().color.a);
         Engine.Run(1);
         Assert.Equal(-1, Velocity.x, 3);
+        Engine.Run(25);
+        Assert.Equal("92", gameManager.heahthbarText.text);
     }
 
     [Fact]
@@ -166,10 +179,7 @@ public class LevelTests
     [Fact]
     public void FinishLineWithAllFreedLoadsNextLevel()
     {
-        foreach (FriendsHandler friend in Object.FindObjectsOfType<FriendsHandler>())
-        {
-            friend.SetFree();
-        }
+        FreeAllFriends();
         MoveTo(Tagged("FinishLine").transform.position.x);
         Assert.Equal("Great Bro. You finished The Forest", gameManager.messageText.text);
         Engine.Run(495);
@@ -185,10 +195,7 @@ public class LevelTests
         Assert.Equal("Yo' you must rescue 2 more of your friends.", gameManager.messageText.text);
         Scenes.Load("Level2");
         Engine.Run(1);
-        foreach (FriendsHandler friend in Object.FindObjectsOfType<FriendsHandler>())
-        {
-            friend.SetFree();
-        }
+        FreeAllFriends();
         Object.FindObjectOfType<PlayerController>().transform.position = Tagged("FinishLine").transform.position;
         Engine.Run(505);
         Assert.Equal("GameFinishedScene", Scenes.current);
