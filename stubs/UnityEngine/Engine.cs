@@ -13,7 +13,7 @@ namespace UnityEngine
         public const float frameTime = 0.02f;
         public const float gravity = 9.81f;
         public static Action<string> sceneLoader;
-        public static double time;
+        internal static double time;
         internal static string sceneToLoad;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> fresh = new List<Component>();
