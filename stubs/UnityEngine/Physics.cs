@@ -78,7 +78,11 @@ namespace UnityEngine
             foreach (Rigidbody2D body in bodies.Where(b => !b.isKinematic && b.velocity.y < 0))
             {
                 Collider2D own = colliders.FirstOrDefault(c => c.gameObject == body.gameObject && !c.isTrigger);
-                foreach (Collider2D other in colliders.Where(c => own != null && c.gameObject != own.gameObject && !c.isTrigger && Touching(own, c)))
+                if (own == null)
+                {
+                    continue;
+                }
+                foreach (Collider2D other in colliders.Where(c => c.gameObject != own.gameObject && !c.isTrigger && Touching(own, c)))
                 {
                     float top = other.transform.position.y + other.Size.y / 2;
                     if (top < body.transform.position.y)
