@@ -25,6 +25,7 @@ public class GameManager : MonoBehaviour
 
     public void UpdateHealthbar(int before, int amount)
     {
+        StopAllCoroutines();
         StartCoroutine(UpdateHealthSteps(before, amount));
     }
 

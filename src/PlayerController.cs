@@ -137,6 +137,7 @@ public class PlayerController : MonoBehaviour
         if (target.gameObject.CompareTag("Hurt"))
         {
             // Started by name so StopCoroutine("Blinker") can refer to it.
+            StopCoroutine("Blinker");
             StartCoroutine("Blinker");
             UpdateHealthbar(8, true);
 

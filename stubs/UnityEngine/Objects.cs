@@ -113,6 +113,11 @@ namespace UnityEngine
             Engine.jobs.RemoveAll(j => j.owner == this && j.name == methodName && j.routine != null);
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.jobs.RemoveAll(j => j.owner == this && j.routine != null);
+        }
+
         public void CancelInvoke(string methodName)
         {
             Engine.jobs.RemoveAll(j => j.owner == this && j.name == methodName && j.routine == null);
