@@ -23,10 +23,10 @@ public class GameManager : MonoBehaviour
         currentLevelName = FindObjectOfType<LevelSetting>().nameOfLevel;
     }
 
-    public void UpdateHealthbar(int before, int amount)
+    public void UpdateHealthbar(int before, int target)
     {
         StopAllCoroutines();
-        StartCoroutine(UpdateHealthSteps(before, amount));
+        StartCoroutine(UpdateHealthSteps(before, target));
     }
 
     /// <summary>
